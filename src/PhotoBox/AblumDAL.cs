@@ -173,18 +173,18 @@ namespace Lorririx.PhotoBox
         {
             try
             {
-                Directory.CreateDirectory(folderName + @"\" + categoryName );
+                Directory.CreateDirectory(Path.Combine(folderName, categoryName));
                 DataTable dt = getCategoryPhotos(categoryId);
                 foreach (DataRow dr in dt.Rows)
                 {
                     System.Drawing.Image img = ImageFactory.ByteToImage ((byte[])dr["Photo"]);
-                    string fileName = folderName + @"\" + categoryName + @"\" + dr["Title"].ToString() + ".jpg";
+                    string fileName = Path.Combine(folderName, categoryName, dr["Title"].ToString() + ".jpg");
                     img.Save(fileName);
                 }
                 DataTable dt1 = getChiledCategorys(categoryId);
                 foreach (DataRow dr in dt1.Rows)
                 {
-                    ExportCategoryPhotos(dr["id"].ToString(), dr["Discript"].ToString(), folderName + @"\" + categoryName);
+                    ExportCategoryPhotos(dr["id"].ToString(), dr["Discript"].ToString(), Path.Combine(folderName, categoryName));
                 }
             }
             catch

@@ -56,6 +56,7 @@ namespace Lorririx.PhotoBox
             Open();
             conn.ChangePassword(passWord);
             SysVar.PassWord = passWord;
+            Close();
         }
 
         public static int ExecCommand(string commtext)
