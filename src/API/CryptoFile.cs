@@ -169,7 +169,7 @@ namespace Lorririx.API
 
         public void SetIV(string s)
         {
-            if (s.Length != 8)
+            if (s.Length != 16)
             {
                 iv = null;
             }
