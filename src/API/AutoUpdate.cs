@@ -39,6 +39,7 @@ namespace Lorririx.API
 				{
 					string location=Assembly.GetEntryAssembly().Location;
 					Process.Start( location.Substring(0,location.LastIndexOf('\\'))+"\\AutoUpdater.exe", "\""+location+"\"");
+					wc.Dispose();
 					return false;
 				}
 				catch{}
@@ -59,10 +60,10 @@ namespace Lorririx.API
 			string[] oldArray=oldVersion.Split('.');
 			string[] newArray=newVersion.Split('.');
 
-			for(int i=0;i<newArray.Length;i++)
+			for(int i=0;i<newArray.Length && i<oldArray.Length;i++)
 			{
-				int newValue=int.Parse(newArray[i]);
-				int oldValue=int.Parse(oldArray[i]);
+				int newValue,oldValue;
+				if( !int.TryParse(newArray[i],out newValue) || !int.TryParse(oldArray[i],out oldValue) ) return false;
 				if( newValue>oldValue) return true;
 				if( newValue<oldValue) return false;
 			}   

@@ -156,39 +156,50 @@ namespace Lorririx.PhotoBox
             SQLiteHelper.ExecCommand(cmdText, prams);
         }
 
-        public void ExportPhotos(string photoId,string fileName)
+        public bool ExportPhotos(string photoId,string fileName)
         {
             try
             {
                 byte[] src = getPhoto(photoId);
                 System.Drawing.Image img = ImageFactory.ByteToImage(src);
                 img.Save(fileName);
+                img.Dispose();
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 
-        public void ExportCategoryPhotos(string  categoryId,string categoryName, string folderName)
+        public bool ExportCategoryPhotos(string  categoryId,string categoryName, string folderName)
         {
             try
             {
                 Directory.CreateDirectory(Path.Combine(folderName, categoryName));
                 DataTable dt = getCategoryPhotos(categoryId);
+                HashSet<string> titles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                 foreach (DataRow dr in dt.Rows)
                 {
                     System.Drawing.Image img = ImageFactory.ByteToImage ((byte[])dr["Photo"]);
-                    string fileName = Path.Combine(folderName, categoryName, dr["Title"].ToString() + ".jpg");
+                    string title = dr["Title"].ToString();
+                    if (!titles.Add(title))
+                        title += "(" + dr["Id"] + ")";
+                    string fileName = Path.Combine(folderName, categoryName, title + ".jpg");
                     img.Save(fileName);
+                    img.Dispose();
                 }
                 DataTable dt1 = getChiledCategorys(categoryId);
                 foreach (DataRow dr in dt1.Rows)
                 {
-                    ExportCategoryPhotos(dr["id"].ToString(), dr["Discript"].ToString(), Path.Combine(folderName, categoryName));
+                    if (!ExportCategoryPhotos(dr["id"].ToString(), dr["Discript"].ToString(), Path.Combine(folderName, categoryName)))
+                        return false;
                 }
+                return true;
             }
             catch
             {
+                return false;
             }
         }
 

@@ -193,8 +193,8 @@ namespace Lorririx.PhotoBox
                 return;
             using (FolderBrowserDialog dlg = new FolderBrowserDialog())
             {
-                if (dlg.ShowDialog(this) == DialogResult.OK)
-                    dal.ExportCategoryPhotos(node.Tag.ToString(), node.Text, dlg.SelectedPath);
+                if (dlg.ShowDialog(this) == DialogResult.OK && !dal.ExportCategoryPhotos(node.Tag.ToString(), node.Text, dlg.SelectedPath))
+                    MessageBox.Show(this, "导出失败！", Text);
             }
         }
 
@@ -326,8 +326,8 @@ namespace Lorririx.PhotoBox
             using (SaveFileDialog dlg = new SaveFileDialog())
             {
                 dlg.Filter = "JPEG 图片(*.jpg)|*.jpg";
-                if (dlg.ShowDialog(this) == DialogResult.OK)
-                    dal.ExportPhotos(lstId[0], dlg.FileName);
+                if (dlg.ShowDialog(this) == DialogResult.OK && !dal.ExportPhotos(lstId[0], dlg.FileName))
+                    MessageBox.Show(this, "导出失败！", Text);
             }
         }
         #endregion

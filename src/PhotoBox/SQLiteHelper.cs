@@ -96,7 +96,8 @@ namespace Lorririx.PhotoBox
             catch( Exception e)
             {
                    strResult = e.Message ;
-                   sqlTran.Rollback();
+                   if (sqlTran != null)
+                       sqlTran.Rollback();
             }
             return strResult;
         }
@@ -244,11 +245,12 @@ namespace Lorririx.PhotoBox
                         foreach (string fileName in fileNames)
                         {
                             FileInfo fi = new FileInfo(fileName);
-                            parameters[0].Value = fi.Name.Split('.')[0];
+                            parameters[0].Value = Path.GetFileNameWithoutExtension(fi.Name);
                             parameters[1].Value = fi.CreationTimeUtc;
                             Image img = Image.FromFile(fileName);
                             MemoryStream ms = new MemoryStream();                           
                             img.Save(ms, ImageFormat.Jpeg);
+                            img.Dispose();
                             ms.Flush();
                             ms.Seek (0,SeekOrigin.Begin);
                             byte[] photo = new byte[ms.Length];

@@ -113,13 +113,17 @@ namespace PhotoBox.Tests
             dal.ImportPhoto(beach, new string[] { Image("Green.png", Color.Green) });
 
             string photo = Path.Combine(dir, "photo.jpg");
-            dal.ExportPhotos(dal.getPhotoList().Rows[0]["Id"].ToString(), photo);
+            Assert.True(dal.ExportPhotos(dal.getPhotoList().Rows[0]["Id"].ToString(), photo));
             Assert.Equal(40, new Bitmap(photo).Width);
+            Assert.False(dal.ExportPhotos(dal.getPhotoList().Rows[0]["Id"].ToString(), Path.Combine(dir, "none", "photo.jpg")));
 
             string exp = Directory.CreateDirectory(Path.Combine(dir, "exp")).FullName;
-            dal.ExportCategoryPhotos(trips.ToString(), "Trips", exp);
+            Assert.True(dal.ExportCategoryPhotos(trips.ToString(), "Trips", exp));
             Assert.True(File.Exists(Path.Combine(exp, "Trips", "Red.jpg")));
             Assert.True(File.Exists(Path.Combine(exp, "Trips", "Beach", "Green.jpg")));
+
+            File.WriteAllText(Path.Combine(dir, "Beach"), "");
+            Assert.False(dal.ExportCategoryPhotos(beach.ToString(), "Beach", dir));
         }
     }
 }

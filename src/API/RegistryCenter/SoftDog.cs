@@ -456,17 +456,17 @@ namespace Lorririx.API.RegistryCenter
 				if(null == tempKey)
 				{
 					tempKey = currentKey.CreateSubKey(strDesc);
-					tempKey.SetValue(" ", sKey);
+					tempKey.SetValue("", sKey);
 					tempKey.Flush();
 					tempKey.Close();
 				}
 
-				string fileShell=sKey + "\\shell\\open\\command " ;
+				string fileShell=sKey + "\\shell\\open\\command" ;
 				RegistryKey fileShellKey = currentKey.OpenSubKey(fileShell);
 				if(null == fileShellKey)
 				{
 					fileShellKey = currentKey.CreateSubKey(fileShell);
-					fileShellKey.SetValue(" ", "\" " + Application.ExecutablePath+"\"   \"%1\" ");
+					fileShellKey.SetValue("", "\"" + Application.ExecutablePath+"\" \"%1\"");
 					fileShellKey.Flush();
 					fileShellKey.Close();
 				}
