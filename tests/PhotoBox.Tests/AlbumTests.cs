@@ -112,10 +112,10 @@ namespace PhotoBox.Tests
             dal.ImportPhoto(trips, new string[] { Image("Red.png", Color.Red) });
             dal.ImportPhoto(beach, new string[] { Image("Green.png", Color.Green) });
 
-            string photo = Path.Combine(dir, "photo.jpg");
-            Assert.True(dal.ExportPhotos(dal.getPhotoList().Rows[0]["Id"].ToString(), photo));
+            string photo = Path.Combine(dir, "photo.jpg"), red = dal.getPhotoList().Rows[0]["Id"].ToString();
+            Assert.True(dal.ExportPhotos(red, photo));
             Assert.Equal(40, new Bitmap(photo).Width);
-            Assert.False(dal.ExportPhotos(dal.getPhotoList().Rows[0]["Id"].ToString(), Path.Combine(dir, "none", "photo.jpg")));
+            Assert.False(dal.ExportPhotos(red, Path.Combine(dir, "none", "photo.jpg")));
 
             string exp = Directory.CreateDirectory(Path.Combine(dir, "exp")).FullName;
             Assert.True(dal.ExportCategoryPhotos(trips.ToString(), "Trips", exp));
