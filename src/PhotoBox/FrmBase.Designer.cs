@@ -29,7 +29,7 @@ namespace Lorririx.PhotoBox
             this.mnuNew = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuOpen = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuPassWord = new System.Windows.Forms.ToolStripMenuItem();
-            this.mnuCloseAblum = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuCloseAlbum = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuCategory = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuAddCategory = new System.Windows.Forms.ToolStripMenuItem();
@@ -79,7 +79,7 @@ namespace Lorririx.PhotoBox
             this.mnuNew,
             this.mnuOpen,
             this.mnuPassWord,
-            this.mnuCloseAblum,
+            this.mnuCloseAlbum,
             this.mnuExit});
             this.mnuFile.Name = "mnuFile";
             this.mnuFile.Text = "文件(&F)";
@@ -102,11 +102,11 @@ namespace Lorririx.PhotoBox
             this.mnuPassWord.Text = "修改密码(&P)";
             this.mnuPassWord.Click += new System.EventHandler(this.mnuPassWord_Click);
             // 
-            // mnuCloseAblum
+            // mnuCloseAlbum
             // 
-            this.mnuCloseAblum.Name = "mnuCloseAblum";
-            this.mnuCloseAblum.Text = "关闭相册(&C)";
-            this.mnuCloseAblum.Click += new System.EventHandler(this.mnuCloseAblum_Click);
+            this.mnuCloseAlbum.Name = "mnuCloseAlbum";
+            this.mnuCloseAlbum.Text = "关闭相册(&C)";
+            this.mnuCloseAlbum.Click += new System.EventHandler(this.mnuCloseAlbum_Click);
             // 
             // mnuExit
             // 
@@ -310,7 +310,7 @@ namespace Lorririx.PhotoBox
         private System.Windows.Forms.ToolStripMenuItem mnuNew;
         private System.Windows.Forms.ToolStripMenuItem mnuOpen;
         private System.Windows.Forms.ToolStripMenuItem mnuPassWord;
-        private System.Windows.Forms.ToolStripMenuItem mnuCloseAblum;
+        private System.Windows.Forms.ToolStripMenuItem mnuCloseAlbum;
         private System.Windows.Forms.ToolStripMenuItem mnuExit;
         private System.Windows.Forms.ToolStripMenuItem mnuCategory;
         private System.Windows.Forms.ToolStripMenuItem mnuAddCategory;

@@ -13,7 +13,7 @@ namespace Lorririx.PhotoBox
     /// </summary>
     public partial class FrmBase : Form
     {
-        AblumDAL dal = new AblumDAL();
+        AlbumDAL dal = new AlbumDAL();
         ListViewColumnSorter sorter = new ListViewColumnSorter();
 
         public FrmBase()
@@ -27,7 +27,7 @@ namespace Lorririx.PhotoBox
             // 双击相册文件时由文件关联传入 "%1"
             string[] args = Environment.GetCommandLineArgs();
             if (args.Length > 1)
-                OpenAblum(args[1]);
+                OpenAlbum(args[1]);
         }
 
         #region 相册文件
@@ -38,8 +38,8 @@ namespace Lorririx.PhotoBox
                 dlg.Filter = "相册文件(*.pho)|*.pho";
                 if (dlg.ShowDialog(this) != DialogResult.OK)
                     return;
-                dal.CloseAblum();
-                dal.CreateAblum(dlg.FileName);
+                dal.CloseAlbum();
+                dal.CreateAlbum(dlg.FileName);
                 LoadCategory();
             }
         }
@@ -50,17 +50,17 @@ namespace Lorririx.PhotoBox
             {
                 dlg.Filter = "相册文件(*.pho)|*.pho";
                 if (dlg.ShowDialog(this) == DialogResult.OK)
-                    OpenAblum(dlg.FileName);
+                    OpenAlbum(dlg.FileName);
             }
         }
 
         /// <summary>
         /// 打开相册,当前密码打不开时询问密码
         /// </summary>
-        private void OpenAblum(string ablumFile)
+        private void OpenAlbum(string albumFile)
         {
-            dal.CloseAblum();
-            SysVar.AblumFile = ablumFile;
+            dal.CloseAlbum();
+            SysVar.AlbumFile = albumFile;
             while (true)
             {
                 try
@@ -75,7 +75,7 @@ namespace Lorririx.PhotoBox
                 string passWord = InputText("打开相册", "请输入相册密码：", "", true);
                 if (passWord == null)
                 {
-                    dal.CloseAblum();
+                    dal.CloseAlbum();
                     break;
                 }
                 SysVar.PassWord = passWord;
@@ -85,7 +85,7 @@ namespace Lorririx.PhotoBox
 
         private void mnuPassWord_Click(object sender, EventArgs e)
         {
-            if (SysVar.AblumFile == "")
+            if (SysVar.AlbumFile == "")
                 return;
             string passWord = InputText("修改密码", "请输入新密码：", "", true);
             if (passWord == null)
@@ -96,9 +96,9 @@ namespace Lorririx.PhotoBox
                 MessageBox.Show(this, "密码修改失败！", Text);
         }
 
-        private void mnuCloseAblum_Click(object sender, EventArgs e)
+        private void mnuCloseAlbum_Click(object sender, EventArgs e)
         {
-            dal.CloseAblum();
+            dal.CloseAlbum();
             LoadCategory();
         }
 
@@ -113,9 +113,9 @@ namespace Lorririx.PhotoBox
         {
             tvCategory.Nodes.Clear();
             LoadPhotos();
-            if (SysVar.AblumFile == "")
+            if (SysVar.AlbumFile == "")
                 return;
-            TreeNode root = tvCategory.Nodes.Add(Path.GetFileNameWithoutExtension(SysVar.AblumFile));
+            TreeNode root = tvCategory.Nodes.Add(Path.GetFileNameWithoutExtension(SysVar.AlbumFile));
             root.Tag = "0";
             AddChildCategorys(root);
             tvCategory.ExpandAll();
@@ -148,7 +148,7 @@ namespace Lorririx.PhotoBox
 
         private void mnuAddCategory_Click(object sender, EventArgs e)
         {
-            if (SysVar.AblumFile == "")
+            if (SysVar.AlbumFile == "")
                 return;
             string name = InputText("添加类别", "类别名称：", "", false);
             if (string.IsNullOrEmpty(name))

@@ -19,7 +19,7 @@ namespace Lorririx.PhotoBox
                 {
                     conn = new SQLiteConnection();
                     SQLiteConnectionStringBuilder builder = new SQLiteConnectionStringBuilder();
-                    builder.DataSource = SysVar.AblumFile;
+                    builder.DataSource = SysVar.AlbumFile;
                     builder.Password = SysVar.PassWord;
                     conn.ConnectionString = builder.ToString();
                    conn.Open();

@@ -2,13 +2,13 @@ namespace Lorririx.PhotoBox
 {
     public class SysVar
     {        
-        static string ablumFile = "";
+        static string albumFile = "";
         static string passWord = @"<DEFAULT_ALBUM_PASSWORD>";
 
-        public static string AblumFile
+        public static string AlbumFile
         {
-            get { return SysVar.ablumFile; }
-            set { SysVar.ablumFile = value; }
+            get { return SysVar.albumFile; }
+            set { SysVar.albumFile = value; }
         }
 
         public static string PassWord

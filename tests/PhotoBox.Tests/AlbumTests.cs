@@ -13,19 +13,19 @@ namespace PhotoBox.Tests
     public class AlbumTests : IDisposable
     {
         string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-        string ablumFile;
-        AblumDAL dal = new AblumDAL();
+        string albumFile;
+        AlbumDAL dal = new AlbumDAL();
 
         public AlbumTests()
         {
-            dal.CloseAblum();
-            ablumFile = Path.Combine(dir, "test.pho");
-            dal.CreateAblum(ablumFile);
+            dal.CloseAlbum();
+            albumFile = Path.Combine(dir, "test.pho");
+            dal.CreateAlbum(albumFile);
         }
 
         public void Dispose()
         {
-            dal.CloseAblum();
+            dal.CloseAlbum();
             Directory.Delete(dir, true);
         }
 
@@ -53,14 +53,14 @@ namespace PhotoBox.Tests
         public void AlbumIsEncryptedAndOpensOnlyWithItsPassword()
         {
             dal.AddCategory("Trips", 0);
-            Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(File.ReadAllBytes(ablumFile), 0, 15));
+            Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(File.ReadAllBytes(albumFile), 0, 15));
 
             Assert.True(dal.SetPassWord("secret"));
             Assert.Equal(1, dal.getCategory().Rows.Count);
             Assert.Equal(1, dal.getCategory().Rows.Count);
 
-            dal.CloseAblum();
-            SysVar.AblumFile = ablumFile;
+            dal.CloseAlbum();
+            SysVar.AlbumFile = albumFile;
             Assert.ThrowsAny<Exception>(() => dal.getCategory());
             SQLiteHelper.Close();
             SysVar.PassWord = "secret";

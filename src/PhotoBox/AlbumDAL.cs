@@ -7,15 +7,15 @@ using System.IO;
 using Lorririx.API;
 namespace Lorririx.PhotoBox
 {
-    public class AblumDAL
+    public class AlbumDAL
     {
-        public AblumDAL()
+        public AlbumDAL()
         {
         }
-        public  void CreateAblum(string ablumFile)
+        public  void CreateAlbum(string albumFile)
         {
-            SysVar.AblumFile = ablumFile;
-            SQLiteConnection.CreateFile(SysVar.AblumFile);
+            SysVar.AlbumFile = albumFile;
+            SQLiteConnection.CreateFile(SysVar.AlbumFile);
             string strSql = @"CREATE TABLE [PHOTOS] (
                             [Id] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,
                             [Title] varchar(60)  NULL,
@@ -231,9 +231,9 @@ namespace Lorririx.PhotoBox
             SQLiteHelper.ExecCommand(cmdText, prams);
         }
 
-        public void CloseAblum()
+        public void CloseAlbum()
         {
-            SysVar.AblumFile = "";
+            SysVar.AlbumFile = "";
             SysVar.PassWord = @"<DEFAULT_ALBUM_PASSWORD>";
             SQLiteHelper.Close();
         }
