@@ -58,7 +58,7 @@ namespace Lorririx.PhotoBox
             return  SQLiteHelper.ExecuteQuery(cmdText, "category").Tables[0];
         }
 
-        public DataTable getChiledCategorys(string categoryId )
+        public DataTable getChildCategories(string categoryId )
         {
             string cmdText = "select * from category where ParentId = @ParentId";
             SQLiteParameter[] prams = new SQLiteParameter[] { new SQLiteParameter("@ParentId", categoryId) };
@@ -189,7 +189,7 @@ namespace Lorririx.PhotoBox
                     img.Save(fileName);
                     img.Dispose();
                 }
-                DataTable dt1 = getChiledCategorys(categoryId);
+                DataTable dt1 = getChildCategories(categoryId);
                 foreach (DataRow dr in dt1.Rows)
                 {
                     if (!ExportCategoryPhotos(dr["id"].ToString(), dr["Discript"].ToString(), Path.Combine(folderName, categoryName)))

@@ -117,18 +117,18 @@ namespace Lorririx.PhotoBox
                 return;
             TreeNode root = tvCategory.Nodes.Add(Path.GetFileNameWithoutExtension(SysVar.AlbumFile));
             root.Tag = "0";
-            AddChildCategorys(root);
+            AddChildCategories(root);
             tvCategory.ExpandAll();
             tvCategory.SelectedNode = root;
         }
 
-        private void AddChildCategorys(TreeNode parent)
+        private void AddChildCategories(TreeNode parent)
         {
-            foreach (DataRow dr in dal.getChiledCategorys(parent.Tag.ToString()).Rows)
+            foreach (DataRow dr in dal.getChildCategories(parent.Tag.ToString()).Rows)
             {
                 TreeNode node = parent.Nodes.Add(dr["Discript"].ToString());
                 node.Tag = dr["Id"].ToString();
-                AddChildCategorys(node);
+                AddChildCategories(node);
             }
         }
 

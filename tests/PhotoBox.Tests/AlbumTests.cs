@@ -74,12 +74,12 @@ namespace PhotoBox.Tests
             int beach = dal.AddCategory("Beach", trips);
             Assert.Equal(trips, dal.AddCategory("Trips", 0));
             dal.RenameCategory(beach.ToString(), "Sea");
-            Assert.Equal("Sea", dal.getChiledCategorys(trips.ToString()).Rows[0]["Discript"]);
-            Assert.Equal(1, dal.getChiledCategorys("0").Rows.Count);
+            Assert.Equal("Sea", dal.getChildCategories(trips.ToString()).Rows[0]["Discript"]);
+            Assert.Equal(1, dal.getChildCategories("0").Rows.Count);
 
             dal.ImportPhoto(beach, new string[] { Image("Red.png", Color.Red) });
             dal.DelCategory(beach);
-            Assert.Equal(0, dal.getChiledCategorys(trips.ToString()).Rows.Count);
+            Assert.Equal(0, dal.getChildCategories(trips.ToString()).Rows.Count);
             Assert.Equal(0, dal.getPhotoList().Rows.Count);
         }
 
