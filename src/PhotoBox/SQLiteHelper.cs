@@ -87,7 +87,7 @@ namespace Lorririx.PhotoBox
                    SQLiteCommand cmd = new SQLiteCommand(commtexts[i], conn);
                    cmd.CommandType = CommandType.Text;
                    cmd.Transaction = sqlTran;
-                   int r = cmd.ExecuteNonQuery();
+                   cmd.ExecuteNonQuery();
                    cmd.Dispose();
                }
                sqlTran.Commit();
