@@ -447,15 +447,15 @@ namespace Lorririx.API.RegistryCenter
 			
 			// 将相册文件类型添加到注册表
 			string sKey = "相册文件" ;
-			string strDesc = ".pho";
+			string strExt = ".pho";
 			RegistryKey currentKey = Registry.ClassesRoot;
-			RegistryKey tempKey = currentKey.OpenSubKey(strDesc);
+			RegistryKey tempKey = currentKey.OpenSubKey(strExt);
 
 			try
 			{
 				if(null == tempKey)
 				{
-					tempKey = currentKey.CreateSubKey(strDesc);
+					tempKey = currentKey.CreateSubKey(strExt);
 					tempKey.SetValue("", sKey);
 					tempKey.Flush();
 					tempKey.Close();
