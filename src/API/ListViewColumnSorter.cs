@@ -1,5 +1,5 @@
-using System.Collections; // Needed for IComparer
-using System.Windows.Forms; // Needed for CaseInsensitiveComparer, ListView, ListViewItem, SortOrder
+using System.Collections; // Needed for IComparer, CaseInsensitiveComparer
+using System.Windows.Forms; // Needed for ListViewItem, SortOrder
 
 namespace Lorririx.API
 {
@@ -9,7 +9,7 @@ namespace Lorririx.API
     public class ListViewColumnSorter : IComparer
     {
         /// <summary>
-        /// 指定要按其比较的列所各个ListView。
+        /// 按其排序的列。
         /// </summary>
         private int ColumnToSort;
         /// <summary>
@@ -22,54 +22,54 @@ namespace Lorririx.API
         private CaseInsensitiveComparer ObjectCompare;
 
         /// <summary>
-        /// 类构造函数。初始化的各种“ ColumnSorter'。
+        /// 构造函数,初始化排序列、顺序和比较器。
         /// </summary>
         public ListViewColumnSorter()
         {
             // 初始化默认排序列。
             ColumnToSort = 0;
 
-            // 初始化的升序排序方式。
+            // 默认不排序。
             OrderOfSort = SortOrder.None;
 
-            //初始化与较大小写无关的对象。
+            // 不区分大小写的比较器。
             ObjectCompare = new CaseInsensitiveComparer();
         }
 
         /// <summary>
-        /// 此方法是使用的，通过“ ListView”控制来比较两者的两个ListView项。
+        /// 比较两个ListView项,供ListView排序时调用。
         /// </summary>
         public int Compare(object x, object y)
         {
             int compareResult;
             ListViewItem listviewX, listviewY;
 
-            // 强制转换对象是一个ListViewItem的比较对象
+            // 比较的对象是ListViewItem
             listviewX = (ListViewItem)x;
             listviewY = (ListViewItem)y;
 
-            // 比较两列的使用CompareTo方法。
+            // 比较两项在排序列上的文本。
             compareResult = ObjectCompare.Compare(listviewX.SubItems[ColumnToSort].Text, listviewY.SubItems[ColumnToSort].Text);
-            // 的Sort方法的基础上，所产生的正常或负。 
+            // 按排序顺序返回比较结果。
             if (OrderOfSort == SortOrder.Ascending)
             {
-                // 比较的排序规则是“升序”，因此复归的结果与返回。
+                // 升序,直接返回比较结果。
                 return compareResult;
             }
             else if (OrderOfSort == SortOrder.Descending)
             {
-                // 比较的排序规则是“降序”，因此颠倒正常的或负面的结果。
+                // 降序,返回相反的结果。
                 return (-compareResult);
             }
             else
             {
-                // 返回零为了表示他们是平等的。
+                // 不排序时返回零,视为相等。
                 return 0;
             }
         }
 
         /// <summary>
-        ///设置工程进行排序。
+        /// 按其排序的列。
         /// </summary>
         public int SortColumn
         {
