@@ -16,7 +16,7 @@ namespace Lorririx.API
 		/// <summary>
 		/// 检查版本升级
 		/// </summary>
-		/// <returns>返回:检查到更新并且成功启动自动更新成序返回false,否则返回true</returns>
+		/// <returns>返回:检查到更新并且成功启动自动更新程序返回false,否则返回true</returns>
 		public static bool CheckUpdate()
 		{
 			WebClient wc=new WebClient();
