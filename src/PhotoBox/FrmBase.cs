@@ -112,6 +112,7 @@ namespace Lorririx.PhotoBox
         private void LoadCategory()
         {
             tvCategory.Nodes.Clear();
+            tvCategory.SelectedNode = null; // Mono 清空节点后仍保留选中节点
             LoadPhotos();
             if (SysVar.AlbumFile == "")
                 return;
